@@ -224,7 +224,7 @@ namespace NationalInstruments.VeriStand.CommonUI
                 pathItems.Add((string)this.Item);
 
                 PaletteFolder currentParent;
-                if (this.Parent != this)
+                if (this.Parent != null)
                 {
                     currentParent = this.Parent;
                     do
@@ -232,7 +232,7 @@ namespace NationalInstruments.VeriStand.CommonUI
                         pathItems.Insert(0, (string)currentParent.Item);
                         currentParent = currentParent.Parent;
                     }
-                    while (currentParent.Parent != this);
+                    while (currentParent != null);
                 }
 
                 result = String.Join(Path.DirectorySeparatorChar.ToString(), pathItems.ToArray());

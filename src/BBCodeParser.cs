@@ -47,10 +47,14 @@ namespace NationalInstruments.VeriStand.CommonUI
             Dictionary<BBCode, string> localBBCodeDictionary = new Dictionary<BBCode, string>();
             // Escaping first means a "\<" or "\>" in the input never splits a tag; it is restored
             // as a plain bracket when the text is stored.
-            var brackets = EscapeBBCharacters(unformattedString).Split(new string[] { open }, StringSplitOptions.RemoveEmptyEntries);
+            string escapedString = EscapeBBCharacters(unformattedString);
+            var brackets = escapedString.Split(new string[] { open }, StringSplitOptions.RemoveEmptyEntries);
+            // Text before the first "<" follows no "<", so it is plain text even when it holds a ">".
+            bool followsOpen = escapedString.StartsWith(open);
             foreach (var bracket in brackets)
             {
-                var bracketCloseIndex = bracket.IndexOf(close);
+                var bracketCloseIndex = followsOpen ? bracket.IndexOf(close) : -1;
+                followsOpen = true;
                 string extractedText = bracket;
                 // A closing tag drops its code whatever value it held, so nesting the same tag
                 // twice closes both at once.

@@ -34,10 +34,10 @@ namespace NationalInstruments.VeriStand.CommonUI
             this.offset = offset;
             this.filePath = filePath;
 
-            // Full length stores 0 whatever length was passed, and clears IsSubsetLengthSelected.
+            // Max length stores 0 whatever length was passed, and clears IsSubsetLengthSelected.
             // For any other option the passed length is kept, and IsSubsetLengthSelected is not
             // set here.
-            if (lengthOption == UsiImportFileDialogViewModel.LengthEnumOption.FullLength)
+            if (lengthOption == UsiImportFileDialogViewModel.LengthEnumOption.MaxLength)
             {
                 IsSubsetLengthSelected = false;
                 this.length = 0;

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using NationalInstruments.VeriStand.UsiDotNetApi;
 
 namespace NationalInstruments.VeriStand.CommonUI
 {

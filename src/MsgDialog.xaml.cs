@@ -11,7 +11,7 @@ namespace NationalInstruments.VeriStand.CommonUI
 	/// 
 	/// MessageBox dialog with up to three buttons and an icon.
 	/// </summary>
-    partial class MsgDialog : Window
+    partial class MsgDialog : Window, INotifyPropertyChanged
     {
         /// <summary>
         /// Bound width hint; it mixes character counts of the texts with the button panel width in
@@ -128,14 +128,10 @@ namespace NationalInstruments.VeriStand.CommonUI
             get { return this.iconType; }
             set
             {
-                // Only a changed value reloads the image, so assigning Warning, which equals the
-                // default enum value, never loads an icon.
-                if (this.iconType != value)
-                {
-                    this.iconType = value;
-                    Notify("IconType");
-                    SetIconType(value);
-                }
+                // Every assignment loads the image, so the field's default (Error) gets its icon too.
+                this.iconType = value;
+                Notify("IconType");
+                SetIconType(value);
             }
         }
 

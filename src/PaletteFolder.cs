@@ -7,7 +7,6 @@ using System.Xml;
 using System.Xml.Serialization;
 using System.Linq;
 using NationalInstruments.VeriStand.Internal;
-using XmlSerializationAttributes = NationalInstruments.VeriStand.Internal.XmlAttributeOverrideCache.Attributes;
 
 namespace NationalInstruments.VeriStand.CommonUI
 {
@@ -144,9 +143,10 @@ namespace NationalInstruments.VeriStand.CommonUI
             set
             {
                 // Setting replaces every child, and the previous ones are released first. Each new
-                // entry must have no parent, or Append throws.
+                // entry must have no parent, or Append throws. The serializer hands null for a
+                // folder without children.
                 Clear();
-                foreach (AbstractPaletteBase item in value)
+                foreach (AbstractPaletteBase item in value ?? new AbstractPaletteBase[0])
                 {
                     Append(item);
                 }

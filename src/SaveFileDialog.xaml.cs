@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using NationalInstruments.VeriStand.DataTypes;
 using NationalInstruments.VeriStand.Internal;
 using NationalInstruments.VeriStand.ResXResourceManager;
 using System.IO;

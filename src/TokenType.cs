@@ -6,17 +6,19 @@ namespace NationalInstruments.VeriStand.CommonUI
     public enum TokenType
     {
         /// <summary>
-        /// the token is not identified
+        /// Any token the drop-down does not complete. It is also the type given by the single-text
+        /// constructor.
         /// </summary>
         Unidentified = 0,
 
         /// <summary>
-        /// a method or a variable
+        /// A name being typed, to be completed from the list.
         /// </summary>
         Method_Variable = 1,
 
         /// <summary>
-        /// a parameter
+        /// A position inside a call's argument list. MethodName and ParameterIndex are filled in
+        /// for this type.
         /// </summary>
         Parameter = 2
     }

@@ -16,7 +16,7 @@ namespace NationalInstruments.VeriStand.CommonUI
         /// Indicates if the item can support multi-selection.
         /// </summary>
         public static readonly DependencyProperty AllowMultiSelectionProperty =
-            DependencyProperty.Register("SelectionMode", typeof(bool), typeof(TreeViewEnhanced),
+            DependencyProperty.Register("AllowMultiSelection", typeof(bool), typeof(TreeViewEnhanced),
             new UIPropertyMetadata(false));
 
         /// <summary>

@@ -10,7 +10,6 @@ using NationalInstruments.CBSCommon.UsiDotNetApi;
 using NationalInstruments.UI;
 using NationalInstruments.UI.WindowsForms;
 using NationalInstruments.VeriStand.CommonUI.Properties;
-using NationalInstruments.VeriStand.Internals;
 
 namespace NationalInstruments.VeriStand.CommonUI
 {

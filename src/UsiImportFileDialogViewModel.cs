@@ -21,7 +21,7 @@ namespace NationalInstruments.VeriStand.CommonUI
             }
 
             // Compares the enum name with the parameter, ordinal and case-sensitive. For example,
-            // FullLength with parameter "FullLength" gives true.
+            // MaxLength with parameter "MaxLength" gives true.
             string checkValue = value.ToString();
             string targetValue = parameter.ToString();
             return checkValue.Equals(targetValue, StringComparison.Ordinal);

@@ -68,7 +68,7 @@ namespace NationalInstruments.VeriStand.CommonUI
         /// </summary>
         private int startIndex;
         /// <summary>
-        /// Offset just past that token. It stays -1 for a whitespace-only token. Example: tokens
+        /// Offset just past that token. It stays -1 for a whitespace-only, "(" or "," token. Example: tokens
         /// "abs", "(", "x" with CursorIndex 5 give startIndex 4 and endIndex 5.
         /// </summary>
         private int endIndex;
@@ -248,7 +248,7 @@ namespace NationalInstruments.VeriStand.CommonUI
                     // Assigning Filter re-runs ApplyVisualFilter over every item. That pass also
                     // moves the selection as a side effect.
                     sortingGrouping.View.Filter = ApplyVisualFilter;
-                    sortingGrouping.CreateSortDescription("Name", ListSortDirection.Ascending);
+                    sortingGrouping.CreateSortDescription("Name", -1);
                     
                     //If visual filter return something fire changed event
                     if (UI_List.Items.Count > 0)
@@ -363,7 +363,7 @@ namespace NationalInstruments.VeriStand.CommonUI
             // The default view is the one the ListBox shows for the same collection, so filtering
             // and sorting it changes the display.
             sortingGrouping.View = CollectionViewSource.GetDefaultView(VSenseItemsList);
-            sortingGrouping.CreateSortDescription("Name", ListSortDirection.Ascending);
+            sortingGrouping.CreateSortDescription("Name", -1);
 
             // Base MaxHeight on font family and font size
             using (System.Drawing.Font comFont = new System.Drawing.Font(UI_List.FontFamily.Source, Convert.ToSingle(UI_List.FontSize)))
@@ -842,6 +842,8 @@ namespace NationalInstruments.VeriStand.CommonUI
                             // "(" and "," start a new argument, so the list is shown at once.
                             if (Array.IndexOf(triggerVSenseTokens, tokenData.Type) != -1) // if index is present in trigger tokens
                             {
+                                // A chosen entry goes after the "(" or "," instead of replacing it.
+                                endIndex = -1;
                                 OnShowVSenseChanged(true, startIndex);
                             }
                             selectedToken.TokenType = TokenType.Method_Variable;

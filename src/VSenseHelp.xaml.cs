@@ -34,7 +34,7 @@ namespace NationalInstruments.VeriStand.CommonUI
                 {
                     var files = new List<ResXFileInfo>();
                     files.Add(new ResXFileInfo("Static_Common"));
-                    this.resXResourceManager = UIUtilities.CreateResXResourceManager(files);
+                    this.resXResourceManager = UIUtilities.CreateResXResourceManager(files, true);
                 }
 
                 return this.resXResourceManager;
@@ -198,7 +198,7 @@ namespace NationalInstruments.VeriStand.CommonUI
                 // The overload count is taken from the return-value array, not from the parameter
                 // count; every parameter's ParameterDataTypes is indexed with the same
                 // CurrentIndex, so the arrays are expected to have matching lengths.
-                if(help.VSenseHelpData.Parameters != null)                
+                if (help.VSenseHelpData.ReturnValue != null)
                 {
                     help.TotalNumber = (e.NewValue as VSenseData).ReturnValue.Length;
                 }

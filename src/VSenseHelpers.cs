@@ -5,27 +5,6 @@ using System.Windows.Media.Imaging;
 namespace NationalInstruments.VeriStand.CommonUI
 {
     /// <summary>
-    /// Identifier for describing the parser tokens.
-    /// </summary>
-    public enum TokenType
-    {
-        /// <summary>
-        /// A name being typed, to be completed from the list.
-        /// </summary>
-        Method_Variable,
-        /// <summary>
-        /// A position inside a call's argument list. MethodName and ParameterIndex are filled in
-        /// for this type.
-        /// </summary>
-        Parameter,
-        /// <summary>
-        /// Any token the drop-down does not complete. It is also the type given by the single-text
-        /// constructor.
-        /// </summary>
-        Unidentified
-    }
-
-    /// <summary>
     /// VSense data that represents each item in operator list.
     /// </summary>
     public class VSenseData

@@ -32,8 +32,8 @@ namespace NationalInstruments.VeriStand.CommonUI
             // reads its text through GetString.
             resXResourceManager = UIUtilities.CreateResXResourceManager(new List<ResXFileInfo>() { new ResXFileInfo("Static_VisualBrush", true) }, false);
 
-            // InitializeNoSelection is not called in this list, so NoItemSelected returns null.
             InitializeHasNoProperties();
+            InitializeNoSelection();
             InitializeMultipleItemsSelected();
             InitializeNoDocumentSelected();
             InitializeNoMatchKeywordDiagonal();
