@@ -287,6 +287,7 @@ namespace NationalInstruments.VeriStand.CommonUI
                     try
                     {
                         viewModel.GetTreeViewModel(fileName);
+                        IsInvalidFile = false;
                         if (viewModel.RootModel != null)
                         {
                             // The tree is left as it was when RootModel is null.
@@ -313,8 +314,10 @@ namespace NationalInstruments.VeriStand.CommonUI
                         (sender, e) =>
                         {
                             e.Handled = true;
-                            // Clearing all boxes is done by unchecking the root node alone.
+                            // Clearing all boxes is done by unchecking the root node; the checked
+                            // items and the preview are then refreshed as a click does.
                             viewModel.Root.IsChecked = false;
+                            viewModel.UpdateDataPreviewGraph_Checked();
                             UI_TDMModelTreeView.Focus();
                         },
                         (sender, e) =>

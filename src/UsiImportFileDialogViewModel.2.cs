@@ -720,9 +720,9 @@ namespace NationalInstruments.VeriStand.CommonUI
             invalidOffsetChannels.Clear();
             invalidLengthChannels.Clear();
             // On the first subset check, length starts at the shortest checked channel. For
-            // example, counts 500, 200 and 800 give a length of 200. This reads checkedItems[0],
-            // so it assumes at least one item is checked.
-            if (First && lengthOption == LengthEnumOption.SubsetLength)
+            // example, counts 500, 200 and 800 give a length of 200. It waits until at least one
+            // item is checked.
+            if (First && lengthOption == LengthEnumOption.SubsetLength && 0 != checkedItems.Count)
             {
                 coerceLength = true;
                 length = checkedItems[0].Element.DataCount;
@@ -739,7 +739,7 @@ namespace NationalInstruments.VeriStand.CommonUI
             {
                 CheckIfValidOffsetAndLength(item);
             }
-            if (First && lengthOption == LengthEnumOption.SubsetLength)
+            if (First && lengthOption == LengthEnumOption.SubsetLength && 0 != checkedItems.Count)
             {
                 First = false;
                 coerceLength = false;
@@ -950,10 +950,12 @@ namespace NationalInstruments.VeriStand.CommonUI
                     }
 
                 // The x position on the graph keeps the absolute sample index. The start index is
-                // then turned into a position inside the extracted data, which begins at offset.
+                // then turned into a position inside the extracted data, which begins at offset in
+                // subset mode and at 0 in MaxLength mode.
                 double graphXOffsetForDataStartingPoint = (double)startPoint;
-                startPoint = offset > startPoint ? offset - startPoint : startPoint - offset;
-                plot.PlotY(temporaryData.GetDataPoints(),(int) startPoint, (int)(endPoint - startPoint - offset + 1), graphXOffsetForDataStartingPoint, 1.0);
+                ulong dataStart = LengthOption == LengthEnumOption.MaxLength ? 0 : offset;
+                startPoint = dataStart > startPoint ? dataStart - startPoint : startPoint - dataStart;
+                plot.PlotY(temporaryData.GetDataPoints(),(int) startPoint, (int)(endPoint - startPoint - dataStart + 1), graphXOffsetForDataStartingPoint, 1.0);
                 legendItem.Source = plot;
                 legendItem.Text = item.PathName;
                 plots.Add(plot);
