@@ -68,8 +68,8 @@ namespace NationalInstruments.VeriStand.CommonUI
         /// </summary>
         private int startIndex;
         /// <summary>
-        /// Offset just past that token. It stays -1 for a whitespace-only, "(" or "," token. Example: tokens
-        /// "abs", "(", "x" with CursorIndex 5 give startIndex 4 and endIndex 5.
+        /// Offset just past that token. It stays -1 for a whitespace-only, "(" or "," token.
+        /// Example: tokens "abs", "(", "x" with CursorIndex 5 give startIndex 4 and endIndex 5.
         /// </summary>
         private int endIndex;
         #endregion
