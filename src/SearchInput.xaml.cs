@@ -186,6 +186,11 @@ namespace NationalInstruments.VeriStand.CommonUI
             // and the placeholder is never reported as a keyword.
             this.validSearchInput = false;
             this.UI_TextBox_Search.Text = ResXResourceManager[ResXKeys.Search];
+            // The mark takes no focus, so a box that keeps it gets no GotFocus; clear it here.
+            if (this.UI_TextBox_Search.IsKeyboardFocused)
+            {
+                UI_TextBox_Search_GotFocus(sender, e);
+            }
             // Stops the event from reaching the parents.
             e.Handled = true;
         }

@@ -237,6 +237,8 @@ namespace NationalInstruments.VeriStand.CommonUI
 
         private void TextBox_LostFocus(object sender, RoutedEventArgs e)
         {
+            // The scaling boxes update on lost focus, which comes after this; send their text first.
+            ((TextBox)sender).GetBindingExpression(TextBox.TextProperty).UpdateSource();
             viewModel.ResetValidationErrors();
         }
 

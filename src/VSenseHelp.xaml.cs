@@ -195,16 +195,21 @@ namespace NationalInstruments.VeriStand.CommonUI
             VSenseHelp help = d as VSenseHelp;
             if (help != null)
             {
-                // The overload count is taken from the return-value array, not from the parameter
-                // count; every parameter's ParameterDataTypes is indexed with the same
-                // CurrentIndex, so the arrays are expected to have matching lengths.
+                // The overload count is taken from the return-value array, else from the first
+                // parameter's types, not from the parameter count; every parameter's
+                // ParameterDataTypes is indexed with the same CurrentIndex, so the arrays are
+                // expected to have matching lengths. With neither there is one overload.
                 if (help.VSenseHelpData.ReturnValue != null)
                 {
                     help.TotalNumber = (e.NewValue as VSenseData).ReturnValue.Length;
                 }
+                else if (help.VSenseHelpData.Parameters != null && help.VSenseHelpData.Parameters.Count > 0)
+                {
+                    help.TotalNumber = help.VSenseHelpData.Parameters[0].ParameterDataTypes.Length;
+                }
                 else
                 {
-                    help.TotalNumber = 0;
+                    help.TotalNumber = 1;
                 }
 
                 // Setting CurrentIndex runs UpdateText, so new data is always redrawn from the

@@ -45,7 +45,7 @@ namespace NationalInstruments.UI
     public class Plot : IDisposable
     {
         /// <summary>
-        /// How the points of the plot are marked.
+        /// Gets or sets how the points of the plot are marked.
         /// </summary>
         public PointStyle PointStyle { get; set; }
 
@@ -63,17 +63,17 @@ namespace NationalInstruments.UI
     public class WaveformPlot : Plot
     {
         /// <summary>
-        /// The y values last plotted.
+        /// Gets the y values last plotted.
         /// </summary>
         internal double[] Data { get; private set; } = new double[0];
 
         /// <summary>
-        /// The x axis the plot is drawn against.
+        /// Gets or sets the x axis the plot is drawn against.
         /// </summary>
         public XAxis XAxis { get; set; }
 
         /// <summary>
-        /// The y axis the plot is drawn against.
+        /// Gets or sets the y axis the plot is drawn against.
         /// </summary>
         public YAxis YAxis { get; set; }
 
@@ -82,6 +82,11 @@ namespace NationalInstruments.UI
         /// <paramref name="start"/> on, the first at x <paramref name="xStart"/> and each next one
         /// <paramref name="xIncrement"/> further.
         /// </summary>
+        /// <param name="data">the values to take the plotted ones from</param>
+        /// <param name="start">the index of the first value plotted</param>
+        /// <param name="count">the number of values plotted</param>
+        /// <param name="xStart">the x of the first value</param>
+        /// <param name="xIncrement">the x step between two values</param>
         public void PlotY(double[] data, int start, int count, double xStart, double xIncrement)
         {
             double[] values = new double[count];
@@ -98,6 +103,7 @@ namespace NationalInstruments.UI
         /// <summary>
         /// Adds each of <paramref name="plots"/> in turn.
         /// </summary>
+        /// <param name="plots">the plots to add</param>
         public void AddRange(IEnumerable<WaveformPlot> plots)
         {
             foreach (WaveformPlot plot in plots)
@@ -113,12 +119,12 @@ namespace NationalInstruments.UI
     public class LegendItem : IDisposable
     {
         /// <summary>
-        /// The plot the item names.
+        /// Gets or sets the plot the item names.
         /// </summary>
         public Plot Source { get; set; }
 
         /// <summary>
-        /// The text shown for the plot.
+        /// Gets or sets the text shown for the plot.
         /// </summary>
         public string Text { get; set; }
 
@@ -138,6 +144,7 @@ namespace NationalInstruments.UI
         /// <summary>
         /// Adds each of <paramref name="items"/> in turn.
         /// </summary>
+        /// <param name="items">the items to add</param>
         public void AddRange(IEnumerable<LegendItem> items)
         {
             foreach (LegendItem item in items)
@@ -156,17 +163,17 @@ namespace NationalInstruments.UI.WindowsForms
     public class WaveformGraph : Control
     {
         /// <summary>
-        /// The plots shown.
+        /// Gets the plots shown.
         /// </summary>
         public WaveformPlotCollection Plots { get; } = new WaveformPlotCollection();
 
         /// <summary>
-        /// The x axes of the graph.
+        /// Gets the x axes of the graph.
         /// </summary>
         public Collection<XAxis> XAxes { get; } = new Collection<XAxis>();
 
         /// <summary>
-        /// The y axes of the graph.
+        /// Gets the y axes of the graph.
         /// </summary>
         public Collection<YAxis> YAxes { get; } = new Collection<YAxis>();
     }
@@ -177,7 +184,7 @@ namespace NationalInstruments.UI.WindowsForms
     public class Legend : Control
     {
         /// <summary>
-        /// The items shown, one a line.
+        /// Gets the items shown, one a line.
         /// </summary>
         public LegendItemCollection Items { get; } = new LegendItemCollection();
     }
@@ -193,6 +200,7 @@ namespace NationalInstruments.Restricted
         /// <summary>
         /// Registers the calling assembly's key. The stand-in needs no key, so it does nothing.
         /// </summary>
+        /// <param name="key">the calling assembly's key</param>
         public static void RegisterNIAssembly(string key)
         {
         }

@@ -146,7 +146,10 @@ namespace NationalInstruments.VeriStand.ResXResourceManager
         public void Dispose()
         {
             this.strings.Clear();
-            this.ObjectDisposed?.Invoke(this, new DisposeEventArgs(this));
+            if (this.ObjectDisposed != null)
+            {
+                this.ObjectDisposed(this, new DisposeEventArgs(this));
+            }
         }
     }
 

@@ -53,7 +53,15 @@ namespace NationalInstruments.CBSCommon.UsiDotNetApi
             {
                 lines = File.ReadAllLines(local);
             }
-            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException || ex is NotSupportedException)
+            catch (IOException ex)
+            {
+                throw new ArgumentException("The data file can't be read: " + path, nameof(path), ex);
+            }
+            catch (UnauthorizedAccessException ex)
+            {
+                throw new ArgumentException("The data file can't be read: " + path, nameof(path), ex);
+            }
+            catch (NotSupportedException ex)
             {
                 throw new ArgumentException("The data file can't be read: " + path, nameof(path), ex);
             }
