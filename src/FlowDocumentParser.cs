@@ -67,8 +67,7 @@ namespace NationalInstruments.VeriStand.CommonUI
             }
             FontFamily = fontFamily;
             FontSize = fontSize;
-            // The color is stored but runs only get a foreground from a color tag, so untagged
-            // text keeps the inherited foreground.
+            // Every run starts with this color; a color tag overrides it for its own run.
             Color = new SolidColorBrush(color);
 
             this.unformattedBBCodeText = originalBBCodeText;
@@ -109,13 +108,14 @@ namespace NationalInstruments.VeriStand.CommonUI
             return runs;
         }
         /// <summary>
-        /// Tags are applied in dictionary order on top of the default font and size.
+        /// Tags are applied in dictionary order on top of the default font, size and color.
         /// </summary>
         private Run CreateRunObject(BBCodeData bbCodeData)
         {
             var run = new Run(bbCodeData.Text);
             run.FontFamily = new FontFamily(FontFamily);
             run.FontSize = FontSize;
+            run.Foreground = Color;
 
             foreach (var data in bbCodeData.BBCodes)
             {
@@ -151,15 +151,18 @@ namespace NationalInstruments.VeriStand.CommonUI
                         }
                         break;
                     case BBCode.fontfamily:
-                        // Font family and size tags also overwrite the parser's defaults, so they
-                        // carry over to runs built later by this parser even after the tag is
-                        // closed.
-                        FontFamily = data.Value;
-                        run.FontFamily = new FontFamily(FontFamily);
+                        // Font family and size tags apply to their own run only; the parser's
+                        // defaults stay for the runs after the tag is closed.
+                        run.FontFamily = new FontFamily(data.Value);
                         break;
                     case BBCode.fontsize:
-                        FontSize = Convert.ToDouble(data.Value);
-                        run.FontSize = FontSize;
+                        // A size that is not a positive number is ignored; the run keeps the
+                        // default size.
+                        double fontSize;
+                        if (double.TryParse(data.Value, out fontSize) && fontSize > 0)
+                        {
+                            run.FontSize = fontSize;
+                        }
                         break;
                     case BBCode.i:
                         run.FontStyle = FontStyles.Italic;

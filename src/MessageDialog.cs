@@ -210,8 +210,9 @@ namespace NationalInstruments.VeriStand.CommonUI
             }
             catch
             {
-                // First throws when no window is active, which leads here.
-                if (Application.Current.Windows.Count >= 1)
+                // First throws when no window is active, and Current is null in a host with no
+                // WPF application; both lead here.
+                if (Application.Current != null && Application.Current.Windows.Count >= 1)
                 {
                     return Application.Current.Windows[0];
                 }

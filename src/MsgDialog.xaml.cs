@@ -165,14 +165,16 @@ namespace NationalInstruments.VeriStand.CommonUI
         private void CalculateWidth()
         {
             double size;
-            // Both texts must be non null here, or reading Length throws.
-            if (this.MainText.Length > this.DetailText.Length)
+            // A null text counts as empty.
+            int mainLength = this.MainText == null ? 0 : this.MainText.Length;
+            int detailLength = this.DetailText == null ? 0 : this.DetailText.Length;
+            if (mainLength > detailLength)
             {
-                size = this.MainText.Length;
+                size = mainLength;
             }
             else
             {
-                size = this.DetailText.Length;
+                size = detailLength;
             }
 
             //calculate width of the buttons first

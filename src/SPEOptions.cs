@@ -196,18 +196,18 @@ namespace NationalInstruments.VeriStand.CommonUI
             get
             {
                 // Written as "left,top,width,height"; the setter reads the same order back, for
-                // example "10,20,800,600".
-                return String.Format("{0},{1},{2},{3}", windowBoundariesRect.Left, windowBoundariesRect.Top, windowBoundariesRect.Width, windowBoundariesRect.Height);
+                // example "10,20,800,600", with invariant numbers so a decimal comma cannot add parts.
+                return String.Format(CultureInfo.InvariantCulture, "{0},{1},{2},{3}", windowBoundariesRect.Left, windowBoundariesRect.Top, windowBoundariesRect.Width, windowBoundariesRect.Height);
             }
             set
             {
                 string[] values = value.Split(',');
                 if (values.Length == 4)
                 {
-                    windowBoundariesRect.X = Convert.ToDouble(values[0]);
-                    windowBoundariesRect.Y = Convert.ToDouble(values[1]);
-                    windowBoundariesRect.Width = Convert.ToDouble(values[2]);
-                    windowBoundariesRect.Height = Convert.ToDouble(values[3]);
+                    windowBoundariesRect.X = Convert.ToDouble(values[0], CultureInfo.InvariantCulture);
+                    windowBoundariesRect.Y = Convert.ToDouble(values[1], CultureInfo.InvariantCulture);
+                    windowBoundariesRect.Width = Convert.ToDouble(values[2], CultureInfo.InvariantCulture);
+                    windowBoundariesRect.Height = Convert.ToDouble(values[3], CultureInfo.InvariantCulture);
 
                     this.NotifyPropertyChanged("WindowBoundaries");
                 }
@@ -509,10 +509,13 @@ namespace NationalInstruments.VeriStand.CommonUI
                         {
                             propInfo.SetValue(instance, Convert.ToInt32(readValue), null);
                         }
+                        else if (propInfo.PropertyType == typeof(CultureInfo))
+                        {
+                            propInfo.SetValue(instance, new CultureInfo(readValue), null);
+                        }
                         else
                         {
-                            // Properties of other types, such as CultureInfo, are neither parsed
-                            // nor defaulted here.
+                            // Properties of other types are neither parsed nor defaulted here.
                             Debugging.Print2Screen(String.Format("The value of the following property {0} could not be resolved.\nUnhandled type: {1}", propInfo.Name, propInfo.PropertyType.ToString()));
                         }
                     }

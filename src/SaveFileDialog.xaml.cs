@@ -164,10 +164,15 @@ namespace NationalInstruments.VeriStand.CommonUI
             // trigger for TextBox.Text, so the check runs when the box loses focus.
             SaveFileDialog uiSaveFileDialog = (SaveFileDialog)d;
 
-            // The callback runs after the new value is stored, so throwing does not undo the
-            // assignment. A caller that sets an invalid FileName in code receives the exception.
+            // The callback runs after the new value is stored, so a valid previous name is put
+            // back before throwing. A caller that sets an invalid FileName in code receives the
+            // exception.
             if (!uiSaveFileDialog.VerifyFile((string)e.NewValue))
+            {
+                if (uiSaveFileDialog.VerifyFile((string)e.OldValue))
+                    uiSaveFileDialog.SetCurrentValue(FileNameProperty, e.OldValue);
                 throw new InvalidOperationException(uiSaveFileDialog.ResXResourceManager[ResXKeys.InvalidFileName]);
+            }
 
         }
         #endregion //end Dependency Property Callbacks
@@ -180,12 +185,12 @@ namespace NationalInstruments.VeriStand.CommonUI
         /// <returns>result whether the file is verified</returns>
         private bool VerifyFile(string fileName)
         {
-            // Null or empty names always pass. The extension test uses ordinal equality, so
-            // "a.CSV" fails against ".csv".
+            // Null or empty names always pass. The extension test ignores case, so "a.CSV"
+            // passes against ".csv".
             if (!string.IsNullOrEmpty(fileName))
             {
                 // Verify the extension and existance of the file
-                if (VerifyExtension && Path.GetExtension(fileName) != FileDotExtension)
+                if (VerifyExtension && !string.Equals(Path.GetExtension(fileName), FileDotExtension, StringComparison.OrdinalIgnoreCase))
                     return false;
 
                 // With VerifyExists on, a save target must already exist on disk. File.Exists
@@ -212,8 +217,7 @@ namespace NationalInstruments.VeriStand.CommonUI
                 extensionFileType = "*" + FileDotExtension;
             }
 
-            // The Windows Forms dialog is disposed when the block ends, including when
-            // FileNameChanged throws on assignment.
+            // The Windows Forms dialog is disposed when the block ends.
             using (System.Windows.Forms.SaveFileDialog saveFileDialog = new System.Windows.Forms.SaveFileDialog())
             {
                 saveFileDialog.CheckFileExists = VerifyExists;
@@ -229,9 +233,10 @@ namespace NationalInstruments.VeriStand.CommonUI
 
                 if (saveFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
-                    // Goes through FileNameChanged, so a chosen name that fails VerifyFile throws
-                    // out of this click handler.
-                    FileName = saveFileDialog.FileName;
+                    // Goes through the text box's binding, so a chosen name that fails VerifyFile
+                    // shows as its validation error, as a typed one does.
+                    this.UI_FileNameTextBox.Text = saveFileDialog.FileName;
+                    this.UI_FileNameTextBox.GetBindingExpression(TextBox.TextProperty).UpdateSource();
                 }
             }
         }

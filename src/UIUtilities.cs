@@ -1288,10 +1288,9 @@ namespace NationalInstruments.VeriStand.CommonUI
             // A throwaway 10x10 bitmap gives a GDI+ Graphics to measure with. Only its height
             // matters, so the text and bitmap size do not change the result.
             using (Bitmap bitmap = new Bitmap(10, 10))
+            using (Graphics graphics = Graphics.FromImage(bitmap))
             {
-                // The Graphics object is not in a using block, so it is released only by
-                // finalisation.
-                SizeF size = Graphics.FromImage(bitmap).MeasureString("This is just a dummy string", font);
+                SizeF size = graphics.MeasureString("This is just a dummy string", font);
                 textHeight = size.Height;
             }
 

@@ -641,6 +641,7 @@ namespace NationalInstruments.VeriStand.CommonUI
                 if (lowerCaseName == lowerCaseKeyword)
                 {
                     UI_List.SelectedItem = item;
+                    itemSelected = true;
                 }
                 else if (lowerCaseName.StartsWith(lowerCaseKeyword) && !itemSelected)
                 {

@@ -193,7 +193,8 @@ namespace NationalInstruments.VeriStand.CommonUI
         private static void OnVSenseHelpDataChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             VSenseHelp help = d as VSenseHelp;
-            if (help != null)
+            // Cleared data leaves the help as it is, since there is nothing to count or draw.
+            if (help != null && help.VSenseHelpData != null)
             {
                 // The overload count is taken from the return-value array, else from the first
                 // parameter's types, not from the parameter count; every parameter's

@@ -38,8 +38,10 @@ namespace NationalInstruments.VeriStand.CommonUI
             }
             else
             {
-                element.Text = element.Text.Insert(element.SelectionStart, e.VSenseData.Name);
-                element.SelectionStart += (e.VSenseData.Name.Length + mouseOffset);
+                // Setting Text puts the caret at the start, so its place is kept beforehand.
+                int caretIndex = element.SelectionStart;
+                element.Text = element.Text.Insert(caretIndex, e.VSenseData.Name);
+                element.SelectionStart = caretIndex + e.VSenseData.Name.Length + mouseOffset;
             }
 
             // This always returns false, so the caller never marks the event as handled.
