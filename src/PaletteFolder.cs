@@ -308,9 +308,14 @@ namespace NationalInstruments.VeriStand.CommonUI
             PaletteFolder folder = this;
             AbstractPaletteBase newItem = null;
             // Each segment names a direct child of the previous one. For example, {"A","B"}
-            // returns child B of child folder A.
+            // returns child B of child folder A. A segment below an item, like one that names no
+            // child, throws InvalidOperationException.
             foreach (string folderName in path)
             {
+                if (folder == null)
+                {
+                    throw new InvalidOperationException("'" + folderName + "' can not be below an item");
+                }
                 newItem = folder.GetChildItem(folderName);
                 folder = newItem as PaletteFolder; // folder will be null if newItem is not a folder
             }

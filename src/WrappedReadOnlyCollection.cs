@@ -126,20 +126,22 @@ namespace NationalInstruments.VeriStand.CommonUI
                     break;
                 case NotifyCollectionChangedAction.Move:
                     // With a single moved item, both branches reduce to Move(OldStartingIndex,
-                    // NewStartingIndex).
+                    // NewStartingIndex). Backwards, each item sits right after the ones already
+                    // moved; forwards, each one in turn is taken from OldStartingIndex to the
+                    // block's last index.
                     int j = e.NewItems.Count;
                     if (e.NewStartingIndex < e.OldStartingIndex) //items are moving down (backwards/left) in the list
                     {
                         for (int k = 0; k < j; k++)
                         {
-                            m_wrappingCollection.Move(e.OldStartingIndex + (2 * k), e.NewStartingIndex + k);
+                            m_wrappingCollection.Move(e.OldStartingIndex + k, e.NewStartingIndex + k);
                         }
                     }
                     else //moving up the list (forward)
                     {
                         for (int k = 0; k < j; k++)
                         {
-                            m_wrappingCollection.Move(e.OldStartingIndex, e.NewStartingIndex + k);
+                            m_wrappingCollection.Move(e.OldStartingIndex, e.NewStartingIndex + j - 1);
                         }
                     }
                     break;

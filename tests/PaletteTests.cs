@@ -27,6 +27,8 @@ namespace NationalInstruments.VeriStand.CommonUI.Tests
             Assert.Same(signals, signals.Children[0].Parent);
             Assert.Equal("sine-uid", root.GetChildItem(new[] { "Signals", "Sine" }).Uid);
             Assert.Same(root, root.GetChildItem(new string[0]));
+            Assert.Throws<System.InvalidOperationException>(() => root.GetChildItem(new[] { "Signals", "Saw" }));
+            Assert.Throws<System.InvalidOperationException>(() => root.GetChildItem(new[] { "Wait", "Sine" }));
 
             var copy = (PaletteFolder)signals.Clone();
             Assert.Null(copy.Parent);
