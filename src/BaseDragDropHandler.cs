@@ -505,7 +505,7 @@ namespace NationalInstruments.VeriStand.CommonUI
                 {
                     DataObject dragData = new DataObject();
                     DragDropEffects effectsAllowed = AddDragData(dragSourceObject, dragData);
-                    if (effectsAllowed != DragDropEffects.None || dragData.GetFormats().Length == 0)
+                    if (effectsAllowed != DragDropEffects.None && dragData.GetFormats().Length != 0)
                     {
                         // DoDragDrop blocks until the drop ends or is cancelled. dragIsActive
                         // stays true for that whole time, and the drop handler uses it to detect

@@ -313,13 +313,23 @@ namespace NationalInstruments.VeriStand.CommonUI
             {
                 // Above and Below need a parent to insert into. So the root accepts drops only
                 // into itself, an item accepts them only beside it, and a parentless item accepts
-                // none.
+                // none. A dragged folder lands only beside itself and nowhere inside itself, since
+                // a move would then remove the copy with the original.
+                PaletteFolder draggedFolder = null;
+                try
+                {
+                    draggedFolder = data.GetData(typeof(PaletteFolder)) as PaletteFolder;
+                }
+                catch (Exception)
+                {
+                    // Folder data that can not be read is refused by DoAdd on the drop.
+                }
                 PaletteFolder folder = paletteNode as PaletteFolder;
                 if (folder != null)
                 {
                     if (folder.Parent != null)
                     {
-                        allowedDropEffects = DropEffects.AboveOrBelowOrItem;
+                        allowedDropEffects = (folder == draggedFolder) ? DropEffects.AboveOrBelow : DropEffects.AboveOrBelowOrItem;
                     }
                     else
                     {
@@ -339,6 +349,13 @@ namespace NationalInstruments.VeriStand.CommonUI
                         {
                             allowedDropEffects = DropEffects.None;
                         }
+                    }
+                }
+                for (AbstractPaletteBase node = paletteNode; node != null && draggedFolder != null; node = node.Parent)
+                {
+                    if (node.Parent == draggedFolder)
+                    {
+                        allowedDropEffects = DropEffects.None;
                     }
                 }
             }

@@ -217,6 +217,13 @@ namespace NationalInstruments.VeriStand.CommonUI
                         {
                             item = ItemContainerGenerator.ContainerFromIndex(e.OldStartingIndex - 1) as TreeViewItemEnhanced;
                         }
+
+                        // A neighbour without a generated container (virtualized) cannot take
+                        // the selection.
+                        if (item == null)
+                        {
+                            break;
+                        }
    
                         //focus item
                         item.IsSelectedCustom = true;

@@ -175,6 +175,13 @@ namespace NationalInstruments.VeriStand.CommonUI
                                 item = ItemContainerGenerator.ContainerFromIndex(e.OldStartingIndex - 1) as TreeViewItemEnhanced;
                             }
 
+                            // A neighbour without a generated container (virtualized or
+                            // collapsed) cannot take the selection, so this item takes it.
+                            if (item == null)
+                            {
+                                item = this;
+                            }
+
                             if (item.m_parentItem != null)
                             {
                                 item.m_parentItem.Focus();
@@ -203,10 +210,10 @@ namespace NationalInstruments.VeriStand.CommonUI
                             IsSelectedCustom = true;
                         }
                     }
-                    else
+                    else if (oldItem is TreeViewItemEnhanced && ((TreeViewItemEnhanced)oldItem).IsSelectedCustom)
                     {
-                        // This item is also marked selected when the removed child was not the
-                        // tree's selected item.
+                        // A removed child that was marked selected, though not the tree's
+                        // selected item, passes its mark to this item.
                         if (m_parentItem != null)
                         {
                             m_parentItem.Focus();
