@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -15,6 +16,12 @@ namespace NationalInstruments.VeriStand.CommonUI
         /// written and read.
         /// </summary>
         private Type[] allowedPalleteTypes;
+
+        /// <summary>
+        /// One serializer per set of allowed types, keyed by their names: each
+        /// XmlSerializer(Type, Type[]) builds an assembly that is never unloaded.
+        /// </summary>
+        private static readonly ConcurrentDictionary<string, XmlSerializer> serializers = new ConcurrentDictionary<string, XmlSerializer>();
 
         [XmlIgnore]
         public
@@ -47,7 +54,8 @@ namespace NationalInstruments.VeriStand.CommonUI
             
             using (XmlReader reader = XmlReader.Create(filePath, settings))
             {
-                var serializer = new XmlSerializer(typeof(PaletteRoot), allowedPalleteTypes);
+                string key = String.Join("|", (allowedPalleteTypes ?? new Type[0]).Select(t => t.AssemblyQualifiedName));
+                var serializer = serializers.GetOrAdd(key, k => new XmlSerializer(typeof(PaletteRoot), allowedPalleteTypes));
                 // The file is read into a separate root first, so if reading throws, the current
                 // content is left untouched.
                 root = (PaletteRoot) serializer.Deserialize(reader);
@@ -70,7 +78,8 @@ namespace NationalInstruments.VeriStand.CommonUI
         void Save(string fileName)
         {
             FileInfo targetFile = new FileInfo(fileName);
-            var serializer = new XmlSerializer(typeof(PaletteRoot), allowedPalleteTypes);
+            string key = String.Join("|", (allowedPalleteTypes ?? new Type[0]).Select(t => t.AssemblyQualifiedName));
+            var serializer = serializers.GetOrAdd(key, k => new XmlSerializer(typeof(PaletteRoot), allowedPalleteTypes));
             XmlWriterSettings settings = new XmlWriterSettings();
             settings.Indent = true;
 
