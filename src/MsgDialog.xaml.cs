@@ -265,23 +265,25 @@ namespace NationalInstruments.VeriStand.CommonUI
         /// <param name="iconType">The icon type to use</param>
         internal void SetIconType(IconTypeEnum iconType)
         {
+            // A missing image, as in a host with no WPF application to hold the merged
+            // dictionary, leaves the icon empty instead of stopping the dialog.
             switch (iconType)
             {
                 case IconTypeEnum.Error:
-                    IconImage.Source = (System.Windows.Media.ImageSource)FindResource("errorImage");
+                    IconImage.Source = (System.Windows.Media.ImageSource)TryFindResource("errorImage");
                     break;
 
                 case IconTypeEnum.Help:
-                    IconImage.Source = (System.Windows.Media.ImageSource)FindResource("helpImage");
+                    IconImage.Source = (System.Windows.Media.ImageSource)TryFindResource("helpImage");
                     break;
 
                 case IconTypeEnum.Information:
-                    IconImage.Source = (System.Windows.Media.ImageSource)FindResource("informationImage");
+                    IconImage.Source = (System.Windows.Media.ImageSource)TryFindResource("informationImage");
                     break;
 
                 // Warning and any unknown value share the warning image.
                 default:
-                    IconImage.Source = (System.Windows.Media.ImageSource)FindResource("warningImage");
+                    IconImage.Source = (System.Windows.Media.ImageSource)TryFindResource("warningImage");
                     break;
             }
         }
