@@ -543,8 +543,8 @@ namespace NationalInstruments.VeriStand.CommonUI
                             foreach (Plot pl in graph.Plots)
                             {
                                 pl.PointStyle = PointStyle.None;
-                                datapoints.Text = global::NationalInstruments.VeriStand.CommonUI.Properties.Resources.EnableDataPoints;
                             }
+                            datapoints.Text = global::NationalInstruments.VeriStand.CommonUI.Properties.Resources.EnableDataPoints;
 
                         }
                         else if (datapoints.Text.Equals(global::NationalInstruments.VeriStand.CommonUI.Properties.Resources.EnableDataPoints))
@@ -553,9 +553,8 @@ namespace NationalInstruments.VeriStand.CommonUI
                             foreach (Plot pl in graph.Plots)
                             {
                                 pl.PointStyle = PointStyle.SolidCircle;
-
-                                datapoints.Text = global::NationalInstruments.VeriStand.CommonUI.Properties.Resources.DisableDataPoints;
                             }
+                            datapoints.Text = global::NationalInstruments.VeriStand.CommonUI.Properties.Resources.DisableDataPoints;
                         }
 
 
@@ -673,6 +672,10 @@ namespace NationalInstruments.VeriStand.CommonUI
         /// </summary>
         internal void UpdateDataPreviewGraph_Checked()
         {
+            // A running preview of the old check marks is dropped.
+            if (null != backgroundWorker)
+                backgroundWorker.CancelAsync();
+
             if (null != graph)
                 graph.Plots.Clear();
 
@@ -710,6 +713,10 @@ namespace NationalInstruments.VeriStand.CommonUI
         /// </summary>
         internal void CheckOffsetAndLength()
         {
+            // A running preview of the old settings is dropped, even if no new one starts.
+            if (null != backgroundWorker)
+                backgroundWorker.CancelAsync();
+
             if (null != graph)
                 graph.Plots.Clear();
 
@@ -807,7 +814,8 @@ namespace NationalInstruments.VeriStand.CommonUI
             if (null != graph)
             {
                 graph.Plots.Clear();
-                object[] args = { null, null };
+                // The worker gets its own copy of the checked list, which the UI thread refills.
+                object[] args = { null, null, checkedItems.ToList() };
                 XAxis xAxis = graph.XAxes[0];
                 YAxis yAxis = graph.YAxes[0];
 
@@ -817,8 +825,8 @@ namespace NationalInstruments.VeriStand.CommonUI
                     args[1] = yAxis;
                 }
 
-                // A running preview is cancelled and dropped before a new one starts. The worker
-                // never checks for cancellation, so the old run may still post its plots.
+                // A running preview is cancelled and dropped before a new one starts. UpdateGraph
+                // then adds nothing from the old run.
                 if (null != backgroundWorker)
                 {
                     backgroundWorker.CancelAsync();
@@ -843,7 +851,7 @@ namespace NationalInstruments.VeriStand.CommonUI
 
         #region ThreadWork
 
-        internal delegate void UpdateGraphDelegate(WaveformPlotCollection plots, LegendItemCollection legendItems);
+        internal delegate void UpdateGraphDelegate(BackgroundWorker worker, WaveformPlotCollection plots, LegendItemCollection legendItems);
 
         /// <summary>
         /// Reads the whole channel in MaxLength mode, or offset..offset+length otherwise. It then
@@ -904,13 +912,13 @@ namespace NationalInstruments.VeriStand.CommonUI
             WaveformPlotCollection plots = new WaveformPlotCollection();
             LegendItemCollection legendItems = new LegendItemCollection();
 
-            foreach (UsiImportFileDialogViewModelBase item in checkedItems)
+            foreach (UsiImportFileDialogViewModelBase item in (List<UsiImportFileDialogViewModelBase>)args[2])
             {
                 ulong startPoint = 0;
                 ulong endPoint = 0;
 
-                plot = new WaveformPlot();
-                legendItem = new LegendItem();
+                WaveformPlot plot = new WaveformPlot();
+                LegendItem legendItem = new LegendItem();
                 ChannelObject temporaryData = GetChannelData(item);
                 plot.XAxis = args[0] as XAxis;
                 plot.YAxis = args[1] as YAxis;
@@ -966,16 +974,20 @@ namespace NationalInstruments.VeriStand.CommonUI
             if (null != gridDispatcher)
         {
                 gridDispatcher.BeginInvoke(del,
-                    System.Windows.Threading.DispatcherPriority.Normal, new object[] { plots, legendItems });
+                    System.Windows.Threading.DispatcherPriority.Normal, new object[] { sender, plots, legendItems });
             }
         }
 
         /// <summary>
-        /// Must run on the UI thread, as it is called through the dispatcher. It fails if graph or
-        /// legend was null or has been disposed.
+        /// Must run on the UI thread, as it is called through the dispatcher. The plots of a run
+        /// that was cancelled, by a later check of the settings or check marks or by Dispose, are
+        /// dropped. It fails if legend was null.
         /// </summary>
-        internal void UpdateGraph(WaveformPlotCollection plots, LegendItemCollection legendItems)
+        internal void UpdateGraph(BackgroundWorker worker, WaveformPlotCollection plots, LegendItemCollection legendItems)
         {
+            if (worker.CancellationPending)
+                return;
+
             graph.Plots.AddRange(plots);
             legend.Items.AddRange(legendItems);
         }
@@ -1022,6 +1034,7 @@ namespace NationalInstruments.VeriStand.CommonUI
 
                 if (null != backgroundWorker)
                 {
+                    backgroundWorker.CancelAsync();
                     backgroundWorker.Dispose();
                     backgroundWorker = null;
                 }
