@@ -44,6 +44,7 @@ namespace NationalInstruments.VeriStand.CommonUI
         private string usiFileFilter;
         private MenuItem menuItem;
         private bool isInvalidFile;
+        private CommandBinding undoBinding;
 
         #endregion
 
@@ -312,7 +313,9 @@ namespace NationalInstruments.VeriStand.CommonUI
                     }
 
                     //Command Binding for Ctrl-Z to implement clearing all the checkboxes in the USI Tree view.
-                    CommandBindings.Add(new CommandBinding(ApplicationCommands.Undo,
+                    // The binding made for an earlier file is replaced, so only one is kept.
+                    CommandBindings.Remove(undoBinding);
+                    undoBinding = new CommandBinding(ApplicationCommands.Undo,
                         (sender, e) =>
                         {
                             e.Handled = true;
@@ -326,9 +329,11 @@ namespace NationalInstruments.VeriStand.CommonUI
                         {
                             e.Handled = true;
                             // IsChecked is compared with false, so undo is enabled while the root
-                            // is checked or in any non-false state.
-                            e.CanExecute = (viewModel.Root.IsChecked != false);
-                        }));
+                            // is checked or in any non-false state. If the first file failed to
+                            // load there is no root, and undo is disabled.
+                            e.CanExecute = (viewModel.Root != null && viewModel.Root.IsChecked != false);
+                        });
+                    CommandBindings.Add(undoBinding);
 
                     //focus on tree view to work with Ctrl-Z
                     UI_TDMModelTreeView.Focus();

@@ -37,14 +37,14 @@ namespace NationalInstruments.VeriStand.CommonUI
 
             bool useValue = (bool)value;
             string targetValue = parameter.ToString();
-            // Only true selects the enum named by the parameter; false yields null. Enum.Parse
-            // throws if that name is not defined in targetType.
+            // Only true selects the enum named by the parameter; false leaves the source as it
+            // is. Enum.Parse throws if that name is not defined in targetType.
             if (useValue)
             {
                 return Enum.Parse(targetType, targetValue);
             }
 
-            return null;
+            return Binding.DoNothing;
         }
     }
 
