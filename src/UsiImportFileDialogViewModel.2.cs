@@ -462,6 +462,10 @@ namespace NationalInstruments.VeriStand.CommonUI
         /// </summary>
         internal void SetDefaults()
         {
+            // A running preview of the previous file is dropped.
+            if (null != backgroundWorker)
+                backgroundWorker.CancelAsync();
+
             length = 0;
             OnPropertyChanged("Length");
             offset = 0;
