@@ -43,6 +43,16 @@ namespace NationalInstruments.VeriStand.CommonUI
             }
         }
 
+        /// <summary>
+        /// Returns the cached serializer for the current allowed types, building it on first use.
+        /// </summary>
+        private
+        XmlSerializer GetSerializer()
+        {
+            string key = String.Join("|", (allowedPalleteTypes ?? new Type[0]).Select(t => t.AssemblyQualifiedName));
+            return serializers.GetOrAdd(key, k => new XmlSerializer(typeof(PaletteRoot), allowedPalleteTypes));
+        }
+
         public
         List<AbstractPaletteBase> Load(string filePath)
         {
@@ -54,8 +64,7 @@ namespace NationalInstruments.VeriStand.CommonUI
             
             using (XmlReader reader = XmlReader.Create(filePath, settings))
             {
-                string key = String.Join("|", (allowedPalleteTypes ?? new Type[0]).Select(t => t.AssemblyQualifiedName));
-                var serializer = serializers.GetOrAdd(key, k => new XmlSerializer(typeof(PaletteRoot), allowedPalleteTypes));
+                var serializer = GetSerializer();
                 // The file is read into a separate root first, so if reading throws, the current
                 // content is left untouched.
                 root = (PaletteRoot) serializer.Deserialize(reader);
@@ -78,8 +87,7 @@ namespace NationalInstruments.VeriStand.CommonUI
         void Save(string fileName)
         {
             FileInfo targetFile = new FileInfo(fileName);
-            string key = String.Join("|", (allowedPalleteTypes ?? new Type[0]).Select(t => t.AssemblyQualifiedName));
-            var serializer = serializers.GetOrAdd(key, k => new XmlSerializer(typeof(PaletteRoot), allowedPalleteTypes));
+            var serializer = GetSerializer();
             XmlWriterSettings settings = new XmlWriterSettings();
             settings.Indent = true;
 
