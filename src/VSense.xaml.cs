@@ -266,7 +266,7 @@ namespace NationalInstruments.VeriStand.CommonUI
                         sortingGrouping.View.Filter = null;
 
                     // Shown only when GetCurrentToken found a token under the caret.
-                    OnShowVSenseChanged(startIndex >= 0 ? true : false, startIndex);
+                    OnShowVSenseChanged(startIndex >= 0, startIndex);
                     
                     //Set the item to be visible
                     EnsureThatItemIsVisible(false, false);
@@ -366,10 +366,10 @@ namespace NationalInstruments.VeriStand.CommonUI
             sortingGrouping.CreateSortDescription("Name", -1);
 
             // Base MaxHeight on font family and font size
-            using (System.Drawing.Font comFont = new System.Drawing.Font(UI_List.FontFamily.Source, Convert.ToSingle(UI_List.FontSize)))
+            using (System.Drawing.Font listFont = new System.Drawing.Font(UI_List.FontFamily.Source, Convert.ToSingle(UI_List.FontSize)))
             {
                 // List height is text line height times the visible line count, 8 by default.
-                UI_List.MaxHeight = UIUtilities.IdentifyTextHeight(comFont) * maxNumberVisibleLines;
+                UI_List.MaxHeight = UIUtilities.IdentifyTextHeight(listFont) * maxNumberVisibleLines;
             }
         }
 
@@ -850,7 +850,7 @@ namespace NationalInstruments.VeriStand.CommonUI
                             selectedToken.TokenType = TokenType.Method_Variable;
                             // May turn the token into a Parameter carrying its method name and
                             // argument index.
-                            TryToGetTokenDetails(tokenStream, currentTokenIndex, ref selectedToken);
+                            TryToGetTokenDetails(tokenStream, currentTokenIndex, selectedToken);
                             break;
                         default:
                             // Any other token type yields empty text, so the Keyword setter clears
@@ -877,13 +877,13 @@ namespace NationalInstruments.VeriStand.CommonUI
         /// <param name="tokenStream">Full token stream</param>
         /// <param name="tokenIndex">Current token index</param>
         /// <param name="token">Gets output token</param>
-        private bool TryToGetTokenDetails(List<ExpressionTokenPair> tokenStream, int tokenIndex, ref Token token)
+        private bool TryToGetTokenDetails(List<ExpressionTokenPair> tokenStream, int tokenIndex, Token token)
         {
             // Walks backward from the caret's token. A closing paren raises the nesting depth and
             // an opening paren lowers it. The first unmatched "(" marks the enclosing call, and
             // the id or keyword before it is the method.
             int parameterIndex = 0;
-            int isRParenFound = 0;
+            int nestingDepth = 0;
 
             bool areParametersActive = false;
 
@@ -895,15 +895,15 @@ namespace NationalInstruments.VeriStand.CommonUI
                 switch (tokenData.Type)
                 {
                     case "rparen":
-                        isRParenFound++;
+                        nestingDepth++;
                         areParametersActive = false;
                         break;
 
                     case "lparen":
-                        if (isRParenFound == 0)
+                        if (nestingDepth == 0)
                             areParametersActive = true;
                         else
-                            isRParenFound--;
+                            nestingDepth--;
 
                         break;
 
@@ -911,7 +911,7 @@ namespace NationalInstruments.VeriStand.CommonUI
                         // Example: in "f(a, g(b, c)," with the caret on the last comma, the result
                         // is f with index 2. The comma inside g is skipped because the depth is 1
                         // there.
-                        if (isRParenFound == 0)
+                        if (nestingDepth == 0)
                             parameterIndex++;
                         
                         break;
