@@ -202,7 +202,7 @@ namespace NationalInstruments.VeriStand.CommonUI
                 // expected to have matching lengths. With neither there is one overload.
                 if (help.VSenseHelpData.ReturnValue != null)
                 {
-                    help.TotalNumber = (e.NewValue as VSenseData).ReturnValue.Length;
+                    help.TotalNumber = help.VSenseHelpData.ReturnValue.Length;
                 }
                 else if (help.VSenseHelpData.Parameters != null && help.VSenseHelpData.Parameters.Count > 0)
                 {
@@ -340,7 +340,7 @@ namespace NationalInstruments.VeriStand.CommonUI
             // "X.Y.DoubleValue" gives "Double". A type name without "Value" makes IndexOf return
             // -1, and Substring then throws.
             string type = dataType.Substring(dataType.LastIndexOf(".") + 1);
-            return type = type.Substring(0, type.IndexOf("Value"));
+            return type.Substring(0, type.IndexOf("Value"));
         }
 
         /// <summary>
@@ -390,12 +390,12 @@ namespace NationalInstruments.VeriStand.CommonUI
                     // type, and only its description is added below the signature.
                     if (parameterIndex == ActiveParameterIndex)
                     {
-                        string temp = VSenseHelpData.Parameters[parameterIndex].Description;
-                        if (string.IsNullOrEmpty(temp))
+                        string activeDescription = VSenseHelpData.Parameters[parameterIndex].Description;
+                        if (string.IsNullOrEmpty(activeDescription))
                         {
                             // An empty description is replaced by a localized placeholder, so the
                             // active parameter always gets a description line.
-                            temp = this.ResXResourceManager[ResXKeys.NoDescriptionAvailableVSense];
+                            activeDescription = this.ResXResourceManager[ResXKeys.NoDescriptionAvailableVSense];
                         }
 
                         strings[parameterIndex] =
@@ -412,7 +412,7 @@ namespace NationalInstruments.VeriStand.CommonUI
                                 CultureInfo.InvariantCulture,
                                 "<i> {0}:</i> {1}",
                                 VSenseHelpData.Parameters[parameterIndex].Name,
-                                temp);
+                                activeDescription);
                     }
                     else
                     {
@@ -529,8 +529,7 @@ namespace NationalInstruments.VeriStand.CommonUI
             // here sets CurrentIndex, which redraws the help text.
             if (this.CurrentIndex < 0)
             {
-                int modulo = this.CurrentIndex;
-                this.CurrentIndex = this.TotalNumber + modulo;
+                this.CurrentIndex = this.TotalNumber + this.CurrentIndex;
             }
             else if (this.CurrentIndex >= this.TotalNumber)
             {
