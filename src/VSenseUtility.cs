@@ -19,7 +19,6 @@ namespace NationalInstruments.VeriStand.CommonUI
         /// <returns>Whether or not to declare the method handled</returns>
         public static bool AddTheVSenseResponseToTheTextBox(object sender, VSenseTokenEventArgs e, TextBox element)
         {
-            int mouseOffset = 0;
             // When the start and end differ, the text in that range is replaced by the name. For
             // example, with start 4 and end 7, three characters are removed, the name is inserted
             // at 4, and the caret lands just after it.
@@ -41,7 +40,7 @@ namespace NationalInstruments.VeriStand.CommonUI
                 // Setting Text puts the caret at the start, so its place is kept beforehand.
                 int caretIndex = element.SelectionStart;
                 element.Text = element.Text.Insert(caretIndex, e.VSenseData.Name);
-                element.SelectionStart = caretIndex + e.VSenseData.Name.Length + mouseOffset;
+                element.SelectionStart = caretIndex + e.VSenseData.Name.Length;
             }
 
             // This always returns false, so the caller never marks the event as handled.
