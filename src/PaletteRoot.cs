@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Xml;
 using System.Xml.Serialization;
@@ -86,7 +85,6 @@ namespace NationalInstruments.VeriStand.CommonUI
         public
         void Save(string fileName)
         {
-            FileInfo targetFile = new FileInfo(fileName);
             var serializer = GetSerializer();
             XmlWriterSettings settings = new XmlWriterSettings();
             settings.Indent = true;

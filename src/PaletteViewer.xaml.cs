@@ -185,9 +185,9 @@ namespace NationalInstruments.VeriStand.CommonUI
                         case Key.Insert:
                             // Insert only acts on a folder. The new folder is appended only if the
                             // dialog is confirmed.
-                            if ((paletteNode) is PaletteFolder)
+                            if (paletteNode is PaletteFolder)
                             {
-                                PaletteFolder folder = (paletteNode) as PaletteFolder;
+                                PaletteFolder folder = paletteNode as PaletteFolder;
                                 PaletteFolder newFolder = new PaletteFolder(KNewFolder, KNewDescription);
                                 if (EditPaletteItemDlg.ShowEditDialog(newFolder, this))
                                 {
@@ -366,7 +366,6 @@ namespace NationalInstruments.VeriStand.CommonUI
         void
         DoAdd(AbstractPaletteBase paletteNode, System.Windows.IDataObject data, DropEffects dropEffect)
         {
-            string text = (string) data.GetData(DataFormats.Text);
             AbstractPaletteBase newItem = null;
 
             try
