@@ -816,16 +816,16 @@ namespace NationalInstruments.VeriStand.CommonUI
         private FrameworkElement DetermineDropItem(object sender, object source, IDataObject data,
             out DropEffects dropEffects, out DragDropEffects preferedDragEffect, DragEventArgs e)
         {
-            FrameworkElement source2 = source as FrameworkElement;
+            FrameworkElement sourceElement = source as FrameworkElement;
             DependencyObject dependencySender = sender as DependencyObject;
             FrameworkElement dropItem = null;
             dropEffects = DropEffects.None;
             // Copy is preferred unless the drop test supplies another effect.
             preferedDragEffect = DragDropEffects.Copy;
-            if (source2 != null && dependencySender != null)
+            if (sourceElement != null && dependencySender != null)
             {
                 // Determine what item to use as the drop target.
-                dropItem = SelectItem(dependencySender, source2, e.GetPosition(source2));
+                dropItem = SelectItem(dependencySender, sourceElement, e.GetPosition(sourceElement));
                 if (dropItem != null)
                 {
                     if (TestIsDroppable != null)

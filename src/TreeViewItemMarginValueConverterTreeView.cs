@@ -45,10 +45,10 @@ namespace NationalInstruments.VeriStand.CommonUI
                 // TreeViewItem ancestor gets depth 0, one nested in two gets 2, so with Multiplier
                 // 19 its left margin is 38.
                 int depth = -1;
-                TreeViewItem lit = value as TreeViewItem;
-                while (lit != null)
+                TreeViewItem currentItem = value as TreeViewItem;
+                while (currentItem != null)
                 {
-                    lit = VisualTreeHelperUtil.FindVisualParent<TreeViewItem>(lit);
+                    currentItem = VisualTreeHelperUtil.FindVisualParent<TreeViewItem>(currentItem);
                     depth++;
                 }
                 return new Thickness(Multiplier * depth, 1, 0, 1);
