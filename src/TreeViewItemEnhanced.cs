@@ -95,13 +95,11 @@ namespace NationalInstruments.VeriStand.CommonUI
         /// <returns>It returns the depth.</returns>
         public int GetDepth()
         {
-            TreeViewItemEnhanced temp = this;
-
             // Counts parent items up to the top: a top-level item is 0, its child 1, a grandchild
-            // 2. The body returns on its first pass, so the loop acts as an if.
-            while (temp.ParentTreeViewItemEnhanced != null)
+            // 2.
+            if (ParentTreeViewItemEnhanced != null)
             {
-                return temp.ParentTreeViewItemEnhanced.GetDepth() + 1;
+                return ParentTreeViewItemEnhanced.GetDepth() + 1;
             }
 
             return 0;

@@ -107,7 +107,6 @@ namespace NationalInstruments.VeriStand.CommonUI
                         i = e.OldStartingIndex;
                         foreach (object ci in e.OldItems)
                         {
-                            ContainedT contained = (ContainedT)ci;
                             m_wrappingCollection.RemoveAt(i);
                         }
                     }
