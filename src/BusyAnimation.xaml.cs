@@ -60,7 +60,7 @@ namespace NationalInstruments.VeriStand.CommonUI
             if (busyAnimation != null)
             {
                 BitmapImage source;
-                if ((Uri)e.NewValue != null)
+                if (e.NewValue != null)
                 {
                     source = new BitmapImage((Uri)e.NewValue);
                 }
@@ -110,7 +110,7 @@ namespace NationalInstruments.VeriStand.CommonUI
                 try
                 {
                     UI_Canvas.Children.Clear();
-                    double oapcity = 1.0;
+                    double opacity = 1.0;
                     for (int i = 0; i < glyphs.Length; ++i)
                     {
                         var image = new Image();
@@ -122,14 +122,14 @@ namespace NationalInstruments.VeriStand.CommonUI
                         {
                             image.Source = new BitmapImage(UIUtilities.Uri_Glyph_BusyAnimationGlyph);
                         }
-                        image.Opacity = oapcity;
+                        image.Opacity = opacity;
                         image.Width = 20;
                         image.Height = 20;
                         UI_Canvas.Children.Add(image);
 
                         // Opacity fades by 0.1 per glyph, from 1.0 down to 0.3 for the eighth,
                         // which gives the spinner its tail.
-                        oapcity -= 0.1;
+                        opacity -= 0.1;
                     }
                     ResetPosition();
                     return true;
