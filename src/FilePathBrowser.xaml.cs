@@ -74,13 +74,13 @@ namespace NationalInstruments.VeriStand.CommonUI
         /// The default file extension.
         /// </summary>
         public static readonly DependencyProperty FileDotExtensionProperty = DependencyProperty.Register("FileDotExtension", typeof(string), typeof(FilePathBrowser),
-                new UIPropertyMetadata("*.*"));
+                new UIPropertyMetadata(KDefaultDotExtension));
 
         /// <summary>
         /// The default file type name
         /// </summary>
         public static readonly DependencyProperty FileTypeNameProperty = DependencyProperty.Register("FileTypeName", typeof(string), typeof(FilePathBrowser),
-                            new UIPropertyMetadata("File"));
+                            new UIPropertyMetadata(KDefaultFileTypeName));
 
         /// <summary>
         /// Depenency property for the Read-Only state of the text box.
@@ -253,7 +253,7 @@ namespace NationalInstruments.VeriStand.CommonUI
             // Mirrors VerifyExists so the dialog itself refuses a file that does not exist.
             openFileDialog.CheckFileExists = VerifyExists;
             openFileDialog.DefaultExt = FileDotExtension;
-            openFileDialog.Filter = string.Format(@"{0} ({1})|{1}", FileTypeName, extensionFileType);
+            openFileDialog.Filter = string.Format(KFilterFormatString, FileTypeName, extensionFileType);
 
             // The current name is prefilled only when it passes the path check. Otherwise the
             // dialog opens with an empty name.

@@ -74,13 +74,13 @@ namespace NationalInstruments.VeriStand.CommonUI
         /// The default file extension.
         /// </summary>
         public static readonly DependencyProperty FileDotExtensionProperty = DependencyProperty.Register("FileDotExtension", typeof(string), typeof(SaveFileDialog),
-                new UIPropertyMetadata(".*"));
+                new UIPropertyMetadata(KDefaultDotExtension));
 
         /// <summary>
         /// The type of file being saved.
         /// </summary>
         public static readonly DependencyProperty FileTypeNameProperty = DependencyProperty.Register("FileTypeName", typeof(string), typeof(SaveFileDialog),
-                            new UIPropertyMetadata("File"));
+                            new UIPropertyMetadata(KDefaultFileTypeName));
 
         /// <summary>
         /// Depenency property for the file name.
@@ -222,7 +222,7 @@ namespace NationalInstruments.VeriStand.CommonUI
             {
                 saveFileDialog.CheckFileExists = VerifyExists;
                 saveFileDialog.DefaultExt = FileDotExtension;
-                saveFileDialog.Filter = string.Format(@"{0} ({1})|{1}", FileTypeName, extensionFileType);
+                saveFileDialog.Filter = string.Format(KFilterFormatString, FileTypeName, extensionFileType);
 
                 // The current name is prefilled only when it passes the path check. Otherwise the
                 // dialog opens with an empty name.
