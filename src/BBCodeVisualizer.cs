@@ -59,8 +59,7 @@ namespace NationalInstruments.VeriStand.CommonUI
                                                    VerticalScrollBarVisibility = ScrollBarVisibility.Disabled,
                                                    HorizontalScrollBarVisibility = ScrollBarVisibility.Disabled
                                                };
-            var flowDocument = FlowDocumentParser.GetFlowDocument(bbCodeText, fontFamily, fontSize, color);
-            flowDocumentScrollViewer.Document = flowDocument;
+            flowDocumentScrollViewer.Document = FlowDocumentParser.GetFlowDocument(bbCodeText, fontFamily, fontSize, color);
             return flowDocumentScrollViewer;
         }
 

@@ -483,9 +483,7 @@ namespace NationalInstruments.VeriStand.CommonUI
         private void HelpCommandExecuted(object sender, ExecutedRoutedEventArgs e)
         {
             // Always opens the same default topic, whichever element is hovered or focused.
-            string helpTopic = _kDefaultHelpPage;
-
-            System.Windows.Forms.Help.ShowHelp(null, _kChmFile, helpTopic);
+            System.Windows.Forms.Help.ShowHelp(null, _kChmFile, _kDefaultHelpPage);
             // Marks the Help command handled so outer command bindings do not also respond to it.
             e.Handled = true;
         }

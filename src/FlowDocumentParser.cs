@@ -119,9 +119,7 @@ namespace NationalInstruments.VeriStand.CommonUI
 
             foreach (var data in bbCodeData.BBCodes)
             {
-                BBCode bbCode = data.Key;
-
-                switch (bbCode)
+                switch (data.Key)
                 {
                     case BBCode.br:
                         // The line break is put in front of the run's text, so "<br>x" shows x on

@@ -332,8 +332,7 @@ namespace NationalInstruments.VeriStand.CommonUI
         /// <param name="e"></param>
         private void Window_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            Key key = e.Key;
-            switch (key)
+            switch (e.Key)
             {
                 case Key.Escape:
                     // Escape reports Close, the same as closing the window any other way.
