@@ -433,22 +433,22 @@ namespace NationalInstruments.VeriStand.CommonUI
             PropertyInfo[] propertyInfo = instance.GetType().GetProperties();
             foreach (PropertyInfo propInfo in propertyInfo)
             {
-                // This flag means "should be saved". It is cleared only when IsInternalOnly(true)
-                // is present, so an IsInternalOnly(false) property is still saved.
-                bool internalOnly = true;
+                // This flag is cleared only when IsInternalOnly(true) is present, so an
+                // IsInternalOnly(false) property is still saved.
+                bool saveToIni = true;
                 foreach (object attributeObject in propInfo.GetCustomAttributes(true))
                 {
                     if (attributeObject is IsInternalOnly)
                     {
                         if ((attributeObject as IsInternalOnly).InternalOnly == true)
                         {
-                            internalOnly = false;
+                            saveToIni = false;
                         }
                         break;  //We don't need to get any other attribute from this property, so exit the inner loop, we already found the one we need
                     }
                 }
 
-                if (internalOnly)
+                if (saveToIni)
                 {
                     string value;
                     //Save value to ini file
