@@ -36,7 +36,7 @@ namespace NationalInstruments.VeriStand.CommonUI
             InitializeNoSelection();
             InitializeMultipleItemsSelected();
             InitializeNoDocumentSelected();
-            InitializeNoMatchKeywordDiagonal();
+            InitializeNoItemMatchesSearch();
             InitializeNoErrorsOrWarnings();
             InitializeErrorsOrWarningsNotCompiledYet();
         }
@@ -117,7 +117,7 @@ namespace NationalInstruments.VeriStand.CommonUI
             noDocumentSelected = CreateStringVisualBrush(GetString(ResXKeys.VisualBrush_NoDocumentSelected), 0, new Thickness(50), new SolidColorBrush(Colors.Gray), new SolidColorBrush(Colors.Transparent));
         }
 
-        private static void InitializeNoMatchKeywordDiagonal()
+        private static void InitializeNoItemMatchesSearch()
         {
             noItemMatchesSearch = CreateStringVisualBrush(GetString(ResXKeys.VisualBrush_NoItemMatchSearch), 0, new Thickness(50), new SolidColorBrush(Colors.Gray), new SolidColorBrush(Colors.Transparent));
         }
