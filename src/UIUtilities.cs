@@ -1553,12 +1553,12 @@ namespace NationalInstruments.VeriStand.CommonUI
             // are seen by later managers.
             System.Globalization.CultureInfo activeCulture = INI_GetUICulture(availableCultures);
 
-            ResXResourceManager ResXResourceManager = new ResXResourceManager(ResXResourceManagerUtility.PolishResXFileInfo(defaultResXFiles, activeCulture, availableCultures, ResX_Directory), allowCultureMix);
+            ResXResourceManager resXResourceManager = new ResXResourceManager(ResXResourceManagerUtility.PolishResXFileInfo(defaultResXFiles, activeCulture, availableCultures, ResX_Directory), allowCultureMix);
             // The manager is kept in the static list. Unlike the List<String> overload, this one
             // subscribes to no dispose event, so the entry is never removed by the handler.
-            UIUtilities.resXResourceManagers.Add(ResXResourceManager);
+            UIUtilities.resXResourceManagers.Add(resXResourceManager);
 
-            return ResXResourceManager;
+            return resXResourceManager;
         }
 
         /// <summary>
