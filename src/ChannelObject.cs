@@ -1,53 +1,7 @@
 using System;
-using System.ComponentModel;
-using System.Windows.Data;
-using System.Globalization;
-using System.Collections.Generic;
-using NationalInstruments.CBSCommon.UsiDotNetApi;
 
 namespace NationalInstruments.VeriStand.CommonUI
 {
-    /// <summary>
-    /// Converts an enum to a boolean.
-    /// </summary>
-    public sealed class EnumMatchToBooleanConverter : IValueConverter
-    {
-        /// <inheritdoc/>
-        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
-        {
-            if (value == null || parameter == null)
-            {
-                return false;
-            }
-
-            // Compares the enum name with the parameter, ordinal and case-sensitive. For example,
-            // MaxLength with parameter "MaxLength" gives true.
-            string checkValue = value.ToString();
-            string targetValue = parameter.ToString();
-            return checkValue.Equals(targetValue, StringComparison.Ordinal);
-        }
-
-        /// <inheritdoc/>
-        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
-        {
-            if (value == null || parameter == null)
-            {
-                return null;
-            }
-
-            bool useValue = (bool)value;
-            string targetValue = parameter.ToString();
-            // Only true selects the enum named by the parameter; false leaves the source as it
-            // is. Enum.Parse throws if that name is not defined in targetType.
-            if (useValue)
-            {
-                return Enum.Parse(targetType, targetValue);
-            }
-
-            return Binding.DoNothing;
-        }
-    }
-
     /// <summary>
     /// Defines a selected replay setting.
     /// </summary>
@@ -157,44 +111,5 @@ namespace NationalInstruments.VeriStand.CommonUI
         {
             return dataPoints;
         }
-    }
-
-    /// <summary>
-    /// Temporally class that stores the data for the Usi dialog.
-    /// </summary>
-    internal class RegisteredDataPlugins
-    {
-        private UsiDataPlugin[] dataPlugins;
-
-        private List<string> extensions;
-
-        /// <summary>
-        /// Initializes a new instance of the <see cref="RegisteredDataPlugins"/> class.
-        /// </summary>
-        public RegisteredDataPlugins()
-        {
-            dataPlugins = UsiFile.GetDataPlugins();
-
-            Extensions = new List<string>();
-            foreach (UsiDataPlugin plugin in dataPlugins)
-            {
-                foreach (string extension in plugin.Extensions)
-                {
-                    Extensions.Add(extension);
-                    // FileFilter starts null and grows to, for example, "*.dat;*.csv;" with a
-                    // trailing semicolon. With no plugins it stays null. An extension offered by
-                    // two plugins appears twice here and in Extensions.
-                    FileFilter += "*." + extension + ";";
-                }
-            }
-        }
-
-        public List<string> Extensions
-        {
-            get { return extensions; }
-            set { extensions = value; }
-        }
-
-        public string FileFilter { get; set; }
     }
 }
