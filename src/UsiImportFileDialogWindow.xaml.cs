@@ -1,9 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Windows;
-using NationalInstruments.VeriStand.CommonUI.Properties;
 using NationalInstruments.VeriStand.Internal;
-using System.Windows.Forms;
 
 namespace NationalInstruments.VeriStand.CommonUI
 {
@@ -18,7 +16,7 @@ namespace NationalInstruments.VeriStand.CommonUI
         /// </summary>
         private static string chmFile = PathUtilities.Combine(DirectoryUtilities.InstallationDirectory, @"Help\veristand.chm");
 
-        private  string usifilename;
+        private string usiFileName;
         private bool channelsValid;
         private ChannelDataReplayObject result;
 
@@ -50,7 +48,7 @@ namespace NationalInstruments.VeriStand.CommonUI
         public bool IsInvalidFile { get; set; }
 
         /// <summary>
-        /// Annoucnes when a property change.
+        /// Announces when a property changes.
         /// </summary>
         public event PropertyChangedEventHandler PropertyChanged;
 
@@ -94,13 +92,13 @@ namespace NationalInstruments.VeriStand.CommonUI
         {
             get
             {
-                return usifilename;
+                return usiFileName;
             }
             set
             {
-                if (value != usifilename)
+                if (value != usiFileName)
                 {
-                    usifilename = value;
+                    usiFileName = value;
                     // The child control gets the path before listeners are notified.
                     this.UI_USIImportFileControl.UsiFileName = value;
                     OnPropertyChanged("UsiFileName");
@@ -162,17 +160,15 @@ namespace NationalInstruments.VeriStand.CommonUI
         /// <param name="e">Event arguments.</param>
         private void Cancel_Click(object sender, RoutedEventArgs e)
         {
-            if (this != null)
-                DialogResult = false;
+            DialogResult = false;
         }
 
-        private void Ok_Click(object sender, System.Windows.RoutedEventArgs e)
+        private void Ok_Click(object sender, RoutedEventArgs e)
         {
             // The result is captured before DialogResult is set, because setting it closes a modal
             // window.
             result = UI_USIImportFileControl.ViewModel.GetDataReplayObject();
-            if (this != null)
-                DialogResult = true;
+            DialogResult = true;
         }
 
         private void Help_Click(object sender, RoutedEventArgs e)
