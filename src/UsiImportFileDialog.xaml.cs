@@ -4,21 +4,12 @@ using System.ComponentModel;
 using System.IO;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Forms.Integration;
 using System.Windows.Input;
 using NationalInstruments.CBSCommon.UsiDotNetApi;
 using NationalInstruments.UI;
-using NationalInstruments.UI.WindowsForms;
 using NationalInstruments.VeriStand.Internal;
-using Binding = System.Windows.Data.Binding;
 using MenuItem = System.Windows.Forms.MenuItem;
 using ContextMenu = System.Windows.Forms.ContextMenu;
-using ApplicationCommands = System.Windows.Input.ApplicationCommands;
-using CanExecuteRoutedEventArgs = System.Windows.Input.CanExecuteRoutedEventArgs;
-using CanExecuteRoutedEventHandler = System.Windows.Input.CanExecuteRoutedEventHandler;
-using CommandBinding = System.Windows.Input.CommandBinding;
-using ExecutedRoutedEventArgs = System.Windows.Input.ExecutedRoutedEventArgs;
-using ExecutedRoutedEventHandler = System.Windows.Input.ExecutedRoutedEventHandler;
 
 
 
@@ -69,7 +60,7 @@ namespace NationalInstruments.VeriStand.CommonUI
             dataPlugins = new RegisteredDataPlugins();
             UsiFileFilter = dataPlugins.FileFilter;
 
-            //creating x and y axes: OOP03592 bug fix for the data preview graph not being launched
+            //creating x and y axes, without which the data preview graph is not launched
             UI_PreviewGraph.XAxes.Add(new XAxis());
             UI_PreviewGraph.YAxes.Add(new YAxis());
 
@@ -357,7 +348,7 @@ namespace NationalInstruments.VeriStand.CommonUI
     public class UsiImportFileDialogBase
     {
         /// <summary>
-        /// Constructor for the base class of NaviageUsiFileTreeNode used to populate
+        /// Constructor for the base class of the nodes used to populate
         /// the usi import treeview
         /// </summary>
         /// <param name="parent">
