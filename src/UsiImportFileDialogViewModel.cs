@@ -501,7 +501,6 @@ namespace NationalInstruments.VeriStand.CommonUI
         {
             UsiImportFileDialogRoot usiFileRoot = GetFileData(fileName);
             filePath = fileName;
-            root = null;
             root = new UsiImportFileDialogViewModelBase(usiFileRoot);
             rootModel.Add(root);
         }
@@ -541,24 +540,24 @@ namespace NationalInstruments.VeriStand.CommonUI
                     System.Windows.Forms.MenuItem datapoints = graph.ContextMenu.MenuItems[0];
                     if (null != datapoints)
                     {
-                        if (datapoints.Text.Equals(global::NationalInstruments.VeriStand.CommonUI.Properties.Resources.DisableDataPoints))
+                        if (datapoints.Text.Equals(Resources.DisableDataPoints))
                         {
                             datapointsEnabled = false;
                             foreach (Plot pl in graph.Plots)
                             {
                                 pl.PointStyle = PointStyle.None;
                             }
-                            datapoints.Text = global::NationalInstruments.VeriStand.CommonUI.Properties.Resources.EnableDataPoints;
+                            datapoints.Text = Resources.EnableDataPoints;
 
                         }
-                        else if (datapoints.Text.Equals(global::NationalInstruments.VeriStand.CommonUI.Properties.Resources.EnableDataPoints))
+                        else if (datapoints.Text.Equals(Resources.EnableDataPoints))
                         {
                             datapointsEnabled = true;
                             foreach (Plot pl in graph.Plots)
                             {
                                 pl.PointStyle = PointStyle.SolidCircle;
                             }
-                            datapoints.Text = global::NationalInstruments.VeriStand.CommonUI.Properties.Resources.DisableDataPoints;
+                            datapoints.Text = Resources.DisableDataPoints;
                         }
 
 
@@ -586,11 +585,11 @@ namespace NationalInstruments.VeriStand.CommonUI
                     legend.Items.Clear();
 
                 ChannelsValid = false;
-                string tempString = string.Empty;
+                string invalidChannelsText = string.Empty;
 
                 foreach (UsiImportFileDialogViewModelBase item in invalidOffsetChannels)
                 {
-                    tempString += "\n[" + item.PathName + " DataCount:" + item.Element.DataCount + "]";
+                    invalidChannelsText += "\n[" + item.PathName + " DataCount:" + item.Element.DataCount + "]";
                 }
                 if (null != offsetTextbox)
                 {
@@ -601,7 +600,7 @@ namespace NationalInstruments.VeriStand.CommonUI
                             offsetTextbox.GetBindingExpression(TextBox.TextProperty));
                         newOffsetValidationError.Exception = new ArgumentException(
                             "Invalid offset for some channels :" +
-                            tempString);
+                            invalidChannelsText);
                         Validation.MarkInvalid(
                             offsetTextbox.GetBindingExpression(TextBox.TextProperty),
                             newOffsetValidationError);
@@ -635,11 +634,11 @@ namespace NationalInstruments.VeriStand.CommonUI
                 if (null != legend)
                     legend.Items.Clear();
 
-                string tempString = string.Empty;
+                string invalidChannelsText = string.Empty;
 
                 foreach (UsiImportFileDialogViewModelBase item in invalidLengthChannels)
                 {
-                    tempString += "\n[" + item.PathName + " DataCount:" + item.Element.DataCount + "]";
+                    invalidChannelsText += "\n[" + item.PathName + " DataCount:" + item.Element.DataCount + "]";
                 }
                 if (null != subsetTextbox)
                 {
@@ -650,7 +649,7 @@ namespace NationalInstruments.VeriStand.CommonUI
                             subsetTextbox.GetBindingExpression(TextBox.TextProperty));
                         newLengthValidationError.Exception = new ArgumentException(
                             "Invalid length for some channels :" +
-                            tempString);
+                            invalidChannelsText);
                         Validation.MarkInvalid(
                             subsetTextbox.GetBindingExpression(TextBox.TextProperty),
                             newLengthValidationError);
@@ -885,9 +884,7 @@ namespace NationalInstruments.VeriStand.CommonUI
             {
                 for (int i = 0; i < extractedData.Length; i++)
                 {
-                    double value = extractedData[i];
-                    value *= MultiplicativeScaling;
-                    extractedData[i] = value;
+                    extractedData[i] *= MultiplicativeScaling;
                 }
             }
 
@@ -896,9 +893,7 @@ namespace NationalInstruments.VeriStand.CommonUI
             {
                 for (int i = 0; i < extractedData.Length; i++)
                 {
-                    double value = extractedData[i];
-                    value += AdditiveScaling;
-                    extractedData[i] = value;
+                    extractedData[i] += AdditiveScaling;
                 }
             }
             return new ChannelObject(channelViewModel, extractedData.Length, extractedData, channel.UnitString);
@@ -923,7 +918,7 @@ namespace NationalInstruments.VeriStand.CommonUI
 
                 WaveformPlot plot = new WaveformPlot();
                 LegendItem legendItem = new LegendItem();
-                ChannelObject temporaryData = GetChannelData(item);
+                ChannelObject channelData = GetChannelData(item);
                 plot.XAxis = args[0] as XAxis;
                 plot.YAxis = args[1] as YAxis;
                 if (datapointsEnabled)
@@ -964,10 +959,10 @@ namespace NationalInstruments.VeriStand.CommonUI
                 // The x position on the graph keeps the absolute sample index. The start index is
                 // then turned into a position inside the extracted data, which begins at offset in
                 // subset mode and at 0 in MaxLength mode.
-                double graphXOffsetForDataStartingPoint = (double)startPoint;
+                double graphXOffsetForDataStartingPoint = startPoint;
                 ulong dataStart = LengthOption == LengthEnumOption.MaxLength ? 0 : offset;
                 startPoint = dataStart > startPoint ? dataStart - startPoint : startPoint - dataStart;
-                plot.PlotY(temporaryData.GetDataPoints(),(int) startPoint, (int)(endPoint - startPoint - dataStart + 1), graphXOffsetForDataStartingPoint, 1.0);
+                plot.PlotY(channelData.GetDataPoints(),(int) startPoint, (int)(endPoint - startPoint - dataStart + 1), graphXOffsetForDataStartingPoint, 1.0);
                 legendItem.Source = plot;
                 legendItem.Text = item.PathName;
                 plots.Add(plot);
@@ -978,7 +973,7 @@ namespace NationalInstruments.VeriStand.CommonUI
             if (null != gridDispatcher)
         {
                 gridDispatcher.BeginInvoke(del,
-                    System.Windows.Threading.DispatcherPriority.Normal, new object[] { sender, plots, legendItems });
+                    DispatcherPriority.Normal, new object[] { sender, plots, legendItems });
             }
         }
 
