@@ -4,7 +4,7 @@ using NationalInstruments.CBSCommon.UsiDotNetApi;
 namespace NationalInstruments.VeriStand.CommonUI
 {
     /// <summary>
-    /// Temporally class that stores the data for the Usi dialog.
+    /// Holds the file extensions and the file filter of the registered data plugins for the Usi dialog.
     /// </summary>
     internal class RegisteredDataPlugins
     {

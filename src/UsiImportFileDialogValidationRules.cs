@@ -47,15 +47,13 @@ namespace NationalInstruments.VeriStand.CommonUI
             // Zero is checked first. NaN never equals zero, so it falls through to the next check.
             if (!ZeroAllowed && data == 0.0)
             {
-                string error = string.Format(Resources.NoZeroScaleValue);
-                return new ValidationResult(false, error);
+                return new ValidationResult(false, Resources.NoZeroScaleValue);
             }
 
             // TryParse accepts the NaN and infinity symbols, so they are rejected here.
             if (double.IsNaN(data) || double.IsInfinity(data))
             {
-                string error = string.Format(Resources.NoNaNScaleValue);
-                return new ValidationResult(false, error);
+                return new ValidationResult(false, Resources.NoNaNScaleValue);
             }
 
             return new ValidationResult(true, null);
